@@ -123,7 +123,7 @@ namespace CommonControl
             {
                 // With the minimum-dimming group shown, the channel group moves 65 pixels down,
                 // from y=62 to y=127, so the two groups do not overlap.
-                if (CommonClass.lstFunctions.Contains("MinDimValue"))
+                if (DALRIVIK.ClassLib.ClassControl.lstFunctions.Contains("MinDimValue"))
                 {
                     grpMinV.Location = new Point(222, 62);
                     grpCh.Location = new Point(222, 127);

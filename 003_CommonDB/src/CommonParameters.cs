@@ -15,6 +15,11 @@ namespace CommonDB
 		/// <summary>
 		/// 数据库密码
 		/// </summary>
-		public static string dbTypePassword = "<db-password>";
+		public static string dbTypePassword = "";
+
+		/// <summary>
+		/// ClassSaveLog写入的日志数据库
+		/// </summary>
+		public static string dbLogTypePath = string.Format("{0}\\DALRIVIKLog.db", Application.StartupPath);
 	}
 }

@@ -271,7 +271,7 @@ namespace Communication
             //收发命令失败时
             if (Errstrtmp.Contains("NFC"))
             {
-                ErrStr = Tmpcode + "001;" + CommonTimerFun.ClassLib.TransCtr.ReturnString("No Response(NFC Reader)", "无应答(NFC读卡器)");
+                ErrStr = Tmpcode + "001;" + DALRIVIK.ClassLib.TransCtr.ReturnString("No Response(NFC Reader)", "无应答(NFC读卡器)");
             }
             else if (Errstrtmp.Contains("No response!"))
             {
@@ -293,9 +293,9 @@ namespace Communication
             //收发命令失败时
             if (Errstrtmp.Contains("NFC"))
             {
-                ErrStr = Tmpcode + "001;" + CommonTimerFun.ClassLib.TransCtr.ReturnString("No Response(NFC Reader)", "无应答(NFC读卡器)");
+                ErrStr = Tmpcode + "001;" + DALRIVIK.ClassLib.TransCtr.ReturnString("No Response(NFC Reader)", "无应答(NFC读卡器)");
             }
-            else if (Errstrtmp.Contains(CommonTimerFun.ClassLib.TransCtr.Translate("Response error")) ||  Datalength == 0)
+            else if (Errstrtmp.Contains(DALRIVIK.ClassLib.TransCtr.Translate("Response error")) ||  Datalength == 0)
             {
                 Displayflagtmp = 1;
                 ErrStr = Tmpcode + NoResponseStr;

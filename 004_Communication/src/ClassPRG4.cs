@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CommonTimerFun.ClassLib;
+using DALRIVIK.ClassLib;
 
 namespace Communication
 {
@@ -30,11 +30,11 @@ namespace Communication
             dicEEp.Add(0x20, 0x00);         //语言
             // Address 0x14 is added only when one of these two global conditions holds, so
             // otherwise a frame at 0x14 is rejected by FanalysisInfo.
-            if (CommonTimerFun.ClassLib.GlobalClass.bI2Set)
+            if (DALRIVIK.ClassLib.GlobalClass.bI2Set)
             {
                 dicEEp.Add(0x14, 0x10);//粉红
             }
-            else if (CommonTimerFun.ClassLib.ClassControl.lstFunctions.Contains("Channel2"))
+            else if (DALRIVIK.ClassLib.ClassControl.lstFunctions.Contains("Channel2"))
             {
                 dicEEp.Add(0x14, 0x12);//粉红
             }
@@ -102,7 +102,7 @@ namespace Communication
             }
             else
             {
-                strErr =CommonTimerFun.ClassLib.TransCtr.Translate("Data error");
+                strErr =DALRIVIK.ClassLib.TransCtr.Translate("Data error");
                 flag = false;
             }
             return flag;
@@ -309,7 +309,7 @@ namespace Communication
             if (uNVfg)
             {
                 byte[] flt = new byte[7];
-                if (CommonTimerFun.ClassLib.GlobalClass.ColorSgFg)
+                if (DALRIVIK.ClassLib.GlobalClass.ColorSgFg)
                 {
                     for (int j = 0; j < 7; j++)
                     {
@@ -326,7 +326,7 @@ namespace Communication
                 lsttmp.AddRange(new byte[] { 0x00, 0x00, 0x00, AdjTCib, AdjTCib, AdjTCib, AdjTCib, 0x00, 0x00 });
                 lsttmp.Add(Bte[21]);
                 lsttmp.Add(Bte[22]);
-                if (CommonTimerFun.ClassLib.GlobalClass.ColorSgFg)
+                if (DALRIVIK.ClassLib.GlobalClass.ColorSgFg)
                 {
                     lsttmp.AddRange(flt);
                 }

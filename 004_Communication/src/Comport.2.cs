@@ -467,7 +467,7 @@ namespace Communication
                 byteList.Add(0x0D);
                 byteList.Add(0x0a);
 
-                if (CommonControl.CommonClass.ISClient == "ALL")
+                if (DALRIVIK.ClassLib.GlobalClass.ISClient == "ALL")
                     CommonControl.CommonClass.PCWrite = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + " Write: " + GetHexString(byteList);
                 flag1 = Send(byteList.ToArray());
                 // Receive uses Sendlen and SendCode to decide when a reply is complete, so they
@@ -547,7 +547,7 @@ namespace Communication
                 byteList.Add(0x0a);
                 Sendlen = byteList.Count;//发送数据的长度，防止要应答的变化，应答标志不对
                 SendCode = codeID;
-                if (CommonControl.CommonClass.ISClient == "ALL")
+                if (DALRIVIK.ClassLib.GlobalClass.ISClient == "ALL")
                     CommonControl.CommonClass.PCWrite = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + " Write: " + GetHexString(byteList);
                 bool sendresult = Send(byteList.ToArray());
                 Sendlen = byteList.Count;//发送数据的长度，防止要应答的变化，应答标志不对
@@ -786,7 +786,7 @@ namespace Communication
                 Console.WriteLine(e.ToString());
             }
             timer1.Enabled = false;
-            if (CommonControl.CommonClass.ISClient == "ALL")
+            if (DALRIVIK.ClassLib.GlobalClass.ISClient == "ALL")
             {
                 CommonControl.CommonClass.ProgrammeRead = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + " Read: " + GetHexString(receivedDataList);
             }

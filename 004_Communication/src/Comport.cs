@@ -9,7 +9,7 @@ using System.Text;
 using System.Threading;
 using System.Timers;
 
-using CommonTimerFun.ClassLib;
+using DALRIVIK.ClassLib;
 
 #endregion
 
@@ -865,7 +865,7 @@ namespace communication
                 // set even though data comes back.
                 if ((codeID != 0x21) && (Convert.ToInt16(l_bytedata[1]) != Convert.ToInt16(codeID) + 1))
                 {
-                    ErrFlag = CommonTimerFun.ClassLib.TransCtr.Translate("Response error") + GetHexString(l_bytedata).Substring(0, 6);
+                    ErrFlag = DALRIVIK.ClassLib.TransCtr.Translate("Response error") + GetHexString(l_bytedata).Substring(0, 6);
                 }
                 datalength = Convert.ToInt16(l_bytedata[3]);
                 byte[] l_bytedataoff = GetIntegerBytes(Offset, 1);

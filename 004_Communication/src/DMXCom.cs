@@ -812,6 +812,13 @@ namespace Communication
         {
         }
 
+        /// <summary>
+        /// A DMX link has no NFC chip to select.
+        /// </summary>
+        public void SetNFCChip(int flag)
+        {
+        }
+
         public uint PresentPassword(byte PasswordNumber, string Password)
         {
             return 0xff;

@@ -1,4 +1,4 @@
-using CommonTimerFun.ClassLib;
+using DALRIVIK.ClassLib;
 namespace Communication
 {
     /// <summary>

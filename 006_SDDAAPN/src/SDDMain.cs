@@ -8,7 +8,10 @@ using System.Xml;
 using System.Data;
 using System.Threading;
 using System.Globalization;
-using CommonClass;
+using DALRIVIK.ClassLib;
+using CommonClass = DALRIVIK.ClassLib;
+using ClassRorWINI = CommonControl.ClassRorWINI;
+using ClassFileSaveTimer = CommonControl.ClassRorWINI;
 
 namespace SDD_AAPN
 {
@@ -491,7 +494,7 @@ namespace SDD_AAPN
             }
             else
             {
-                modPort.ErrEndLineFarme();
+                modPort.ErrorEndFrame();
             }
             modPort.Close_port();
             Thread.Sleep(1000);

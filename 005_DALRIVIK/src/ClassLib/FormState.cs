@@ -383,6 +383,14 @@ namespace DALRIVIK.ClassLib
         /// 此属性用来标记如果收到0改成10%的时候要不要把程序循环看待
         /// </summary>
         public static  bool IsTimerDimmingCycle = false;
+        /// <summary>
+        /// 为true时PRG4的EEP旗标表加入地址0x14（值0x10）
+        /// </summary>
+        public static bool bI2Set = false;
+        /// <summary>
+        /// 为true时NV时间数据末尾附加偏移23起的7个字节
+        /// </summary>
+        public static bool ColorSgFg = false;
 
         /// <summary>
         /// 灯控一体机的单通道场景的子属性

@@ -13,6 +13,15 @@ namespace DALRIVIK.ClassLib
         public static int Languageflag;
         private IContainer components;
 
+        /// <summary>
+        /// true selects English (Languageflag 0), false Chinese (Languageflag 1).
+        /// </summary>
+        public static bool IsEnglish
+        {
+            get { return Languageflag != 1; }
+            set { Languageflag = value ? 0 : 1; }
+        }
+
         public TransCtr()
         {
             this.InitializeComponent();
@@ -44,6 +53,15 @@ namespace DALRIVIK.ClassLib
                 return str.Replace("&", "\r\n");
             }
             return key;
+        }
+
+        /// <summary>
+        /// Picks the text of the current language: chinese when Languageflag is 1, english
+        /// otherwise.
+        /// </summary>
+        public static string ReturnString(string english, string chinese)
+        {
+            return Languageflag == 1 ? chinese : english;
         }
 
         protected override void Dispose(bool disposing)
