@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CommonDB;
@@ -35,7 +36,8 @@ namespace SDD_AAPN.Tests
         public static object Call(object target, string method, params object[] args)
         {
             Type type = target as Type ?? target.GetType();
-            MethodInfo info = type.GetMethod(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+            MethodInfo info = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(m => m.Name == method && m.GetParameters().Length == args.Length);
             return info.Invoke(target is Type ? null : target, args);
         }
 
