@@ -791,7 +791,6 @@ namespace communication
                 l_bytesendstr.Add(checksum);
                 l_bytesendstr.Add(0x0d);
                 l_bytesendstr.Add(0x0a);
-                Sendlen = l_bytesendstr.Count + Convert.ToInt16(Data) - 1;
                 SendCode = txDd;
                 bool sendflag = Send(l_bytesendstr.ToArray());
                 // Receive uses the length of the frame that was actually sent.

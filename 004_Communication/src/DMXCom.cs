@@ -438,7 +438,7 @@ namespace Communication
             sendDatalist.Add((byte)0x3A);//添加头
             sendDatalist.Add(sendCmdbyte);
             sendDatalist.Add((byte)uoffsetAdd);
-            sendDatalist.Add((byte)1);
+            sendDatalist.Add((byte)length);
 
             byte[] sentDataByte = ClassFuncationCom.GetHexStringBytes(sData);
 

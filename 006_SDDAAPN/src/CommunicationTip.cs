@@ -74,11 +74,11 @@ namespace SDD_AAPN
             // 
             // CommunicationTip
             // 
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.ClientSize = new System.Drawing.Size(320, 72);
             this.ControlBox = false;
             this.Controls.Add(this.labelTip);
             this.Controls.Add(this.progressBar1);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "CommunicationTip";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;

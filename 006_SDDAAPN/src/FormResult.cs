@@ -66,10 +66,10 @@ namespace SDD_AAPN
             // FormResult
             // 
             this.AcceptButton = this.buttonOK;
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.ClientSize = new System.Drawing.Size(320, 108);
             this.Controls.Add(this.labelResult);
             this.Controls.Add(this.buttonOK);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "FormResult";

@@ -1,7 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using CommonDB;
 using Xunit;
@@ -20,6 +22,8 @@ namespace SDD_AAPN.Tests
 
         static TestEnv()
         {
+            // A registry of the test run's own, shared with the programmer stand-in it starts.
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "sdd-tests-" + Process.GetCurrentProcess().Id, "registry"));
             CommonParameters.dbTypePath = Path.Combine(Dir, "DALRIVIKConfig.db");
             CommonParameters.dbLogTypePath = Path.Combine(Dir, "DALRIVIKLog.db");
         }
@@ -39,6 +43,21 @@ namespace SDD_AAPN.Tests
             MethodInfo info = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
                 .First(m => m.Name == method && m.GetParameters().Length == args.Length);
             return info.Invoke(target is Type ? null : target, args);
+        }
+
+        /// <summary>Runs the message loop until done() holds.</summary>
+        public static void PumpUntil(Func<bool> done, int timeoutMs = 20000)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done())
+            {
+                if (watch.ElapsedMilliseconds > timeoutMs)
+                {
+                    throw new TimeoutException();
+                }
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
         }
 
         /// <summary>Shows SDDMain as the program does; Load runs inside Show.</summary>
