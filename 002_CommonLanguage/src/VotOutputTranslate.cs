@@ -21,7 +21,7 @@ namespace Common.Language
             string str = key;
             // Any failed lookup returns key unchanged. An empty translation also falls back to
             // key, so a non-empty key never yields an empty string.
-            string rStr = ClassTranslate.BottomTranslate("Common.Language.CurOutputTranslate", key);
+            string rStr = ClassTranslate.BottomTranslate("VotOutputTranslate", key);
             if (rStr != "")
             {
                 str = rStr;

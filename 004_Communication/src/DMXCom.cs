@@ -1248,7 +1248,7 @@ namespace Communication
             }
             else if (Errstrtmp.Contains("DMX"))
             {
-                ErrTmp = Tmpcode + "001;" + TransCtr.Translate("No Response(DMX Programmer");
+                ErrTmp = Tmpcode + "001;" + TransCtr.Translate("No Response(DMX Programmer)");
             }
             else if (Errstrtmp.Contains(TransCtr.Translate("Response error")) || Datalength == 0)
             {
