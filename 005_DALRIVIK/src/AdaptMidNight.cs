@@ -1328,9 +1328,9 @@ namespace DALRIVIK
             }
 
             // Read after the callbacks have run, so any change they make to these times is picked
-            // up.
-            MidNightStartTime = ClassPercentageTime.StartTime;
-            MidNightEndTime = ClassPercentageTime.EndTime;
+            // up; channel B has its own start and end time, as in the constructor.
+            MidNightStartTime = index == 0 ? ClassPercentageTime.StartTime : ClassPercentageTime.StartTimeB;
+            MidNightEndTime = index == 0 ? ClassPercentageTime.EndTime : ClassPercentageTime.EndTimeB;
 
             // Init pushes the restored values onto the sliders, which raises their handlers and
             // redraws the chart.

@@ -31,13 +31,23 @@ namespace System.Windows.Forms.DataVisualization.Charting
             {
                 return;
             }
+            // Points without an X value (0) stand at the left edge. The X axis starts at 0 when the
+            // other values lie near it (hours, shares of the night), else at their minimum (dates).
             double minX = double.MaxValue, maxX = double.MinValue, minY = 0, maxY = double.MinValue;
             foreach (DataPoint p in points)
             {
-                minX = Math.Min(minX, p.XValue);
-                maxX = Math.Max(maxX, p.XValue);
+                if (p.XValue != 0)
+                {
+                    minX = Math.Min(minX, p.XValue);
+                    maxX = Math.Max(maxX, p.XValue);
+                }
                 minY = Math.Min(minY, p.YValues[0]);
                 maxY = Math.Max(maxY, p.YValues[0]);
+            }
+            if (minX > maxX || minX > 0 && minX < maxX / 2)
+            {
+                minX = 0;
+                maxX = Math.Max(maxX, 1);
             }
             double spanX = maxX > minX ? maxX - minX : 1, spanY = maxY > minY ? maxY - minY : 1;
             Rectangle area = Rectangle.Inflate(ClientRectangle, -10, -10);
@@ -48,7 +58,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 var line = new PointF[pts.Count];
                 for (int j = 0; j < pts.Count; j++)
                 {
-                    line[j] = new PointF((float)(area.Left + (pts[j].XValue - minX) / spanX * area.Width),
+                    double x = Math.Max(pts[j].XValue, minX);
+                    line[j] = new PointF((float)(area.Left + (x - minX) / spanX * area.Width),
                                          (float)(area.Bottom - (pts[j].YValues[0] - minY) / spanY * area.Height));
                 }
                 using (var pen = new Pen(Colors[i % Colors.Length], 2))
@@ -122,10 +133,10 @@ namespace System.Windows.Forms.DataVisualization.Charting
             series = owner;
         }
 
-        /// <summary>A point after the last one, one unit further along X (1 for the first point).</summary>
+        /// <summary>A point with no X value: X is 0, as the chart gives it.</summary>
         public int AddY(double yValue)
         {
-            return AddXY(Count == 0 ? 1 : this[Count - 1].XValue + 1, yValue);
+            return AddXY(0.0, yValue);
         }
 
         /// <summary>A DateTime X is stored as its OLE Automation date, as the chart does.</summary>

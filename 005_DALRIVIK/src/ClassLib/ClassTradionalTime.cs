@@ -69,12 +69,13 @@ namespace DALRIVIK.ClassLib
                     }
                     // When both ends of this segment sit at the same level, or both differ from
                     // each other and neither is 0 or 0.01, the segment needs no clamping, so only
-                    // its start point is added. A level of 0.01 comes from a Dim of 1.
-                    if (YValues[i] == YValues[i + 1] || ((YValues[i] != YValues[i + 1]) && (YValues[i] != 0 && YValues[i] != 0.01
-                                                                                            && YValues[i + 1] != 0 && YValues[i + 1] != 0.01)))
+                    // its start point is added. A level of 0.01 comes from a Dim of 1 as the float
+                    // 1/100f, so it is compared with 0.01f.
+                    if (YValues[i] == YValues[i + 1] || ((YValues[i] != YValues[i + 1]) && (YValues[i] != 0 && YValues[i] != 0.01f
+                                                                                            && YValues[i + 1] != 0 && YValues[i + 1] != 0.01f)))
                     {
                         //skip last 0 value
-                        if (!(YValues[i] == 0.01 || YValues[i + 1] == 0.01))
+                        if (!(YValues[i] == 0.01f || YValues[i + 1] == 0.01f))
                         {
                             chartTim.Series[0].Points.AddXY(XValues[i], YValues[i]);
                         }
@@ -89,7 +90,7 @@ namespace DALRIVIK.ClassLib
                                 chartTim.Series[0].Points.AddXY(XValues[i], YValues[i]);
                                 chartTim.Series[0].Points.AddXY(XValues[i], Dimval);
                             }
-                            else if (YValues[i + 1] == 0.01 && YValues[i] < Dimval)
+                            else if (YValues[i + 1] == 0.01f && YValues[i] < Dimval)
                             {
 
                                 // When the next level is 0.01, the curve returns to the starting
@@ -123,7 +124,7 @@ namespace DALRIVIK.ClassLib
                                     // When a fall ends at 0.01, the curve is drawn back to the
                                     // starting level instead. If the start was 0, it first steps
                                     // through the minimum dim level.
-                                    if (YValues[i + 1] == 0.01)
+                                    if (YValues[i + 1] == 0.01f)
                                     {
                                         if (YValues[0] == 0)
                                         {
@@ -144,7 +145,7 @@ namespace DALRIVIK.ClassLib
                             }
                     // The segment's end point is always added. A target of 0.01 is replaced by the
                     // starting level, so that value never appears on the chart.
-                    if (YValues[i + 1] != 0.01)
+                    if (YValues[i + 1] != 0.01f)
                     {
                         chartTim.Series[0].Points.AddXY(XValues[i + 1], YValues[i + 1]);
                     }
