@@ -48,6 +48,8 @@ namespace SDD_AAPN.Tests
             {
                 dialog.Show();
                 Assert.Equal("3H15M", Get<Label>(dialog, "labelHoldTim2").Text);
+                dialog.Location = new System.Drawing.Point(300, 200);
+                Assert.Equal(new System.Drawing.Point(325, 195), host.Location);
 
                 Get<TrackBar>(dialog, "hScrollBarDim2").Value = 30;
                 Assert.Equal(30, GlobalClass.lightLevel2.Dim2[index]);
