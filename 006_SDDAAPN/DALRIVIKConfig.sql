@@ -2,15 +2,16 @@
 -- Built by the build with Debian's sqlite3: series, models and the OTP tables the libraries read.
 
 CREATE TABLE LEDDriver (LEDDriver TEXT PRIMARY KEY, IsEnable TEXT, IsAUX TEXT, MaxDimValue TEXT, IsPWM TEXT, DMXInterface TEXT, MUChCount TEXT, LEDSeriesFlag TEXT, LEDModelFlag TEXT, LEDPower TEXT, OTPSetting TEXT);
-INSERT INTO LEDDriver VALUES ('SDD-060W Series', '1', '1', '9', '1', '0', '1', '01', '00', '60', 'OTP1');
-INSERT INTO LEDDriver VALUES ('SDD-100W Series', '1', '0', '10', '0', '1', '2', '02', '00', '100', 'OTP2');
-INSERT INTO LEDDriver VALUES ('SDD-040W Series', '0', '0', '9', '0', '0', '1', '03', '00', '40', 'OTP1');
+INSERT INTO LEDDriver VALUES ('SDD-060W Series', '1', '1', '9', '1', '0', '1', '08', '00', '60', 'OTP1');
+INSERT INTO LEDDriver VALUES ('SDD-100W Series', '1', '0', '10', '0', '1', '2', '10', '00', '100', 'OTP2');
+INSERT INTO LEDDriver VALUES ('SDD-040W Series', '0', '0', '9', '0', '0', '1', '18', '00', '40', 'OTP1');
 
+-- LEDSeriesFlag is the hex of an NFC series code (five bits, shifted left by three), LEDPower the power in watts.
 -- Characters 8 to 10 of a model name give its maximum current in hundredths of an ampere, as LEDModelValue does.
 CREATE TABLE LEDModel (ID INTEGER PRIMARY KEY AUTOINCREMENT, LEDDriver TEXT, LEDModel TEXT, LEDModelValue TEXT, IsEnable TEXT);
 INSERT INTO LEDModel (LEDDriver, LEDModel, LEDModelValue, IsEnable) VALUES ('SDD-060W Series', 'SDD-060W150', '150', '1');
 INSERT INTO LEDModel (LEDDriver, LEDModel, LEDModelValue, IsEnable) VALUES ('SDD-060W Series', 'SDD-060W120', '120', '1');
-INSERT INTO LEDModel (LEDDriver, LEDModel, LEDModelValue, IsEnable) VALUES ('SDD-060W Series', 'SDD-060W090', '090', '1');
+INSERT INTO LEDModel (LEDDriver, LEDModel, LEDModelValue, IsEnable) VALUES ('SDD-060W Series', 'SDD-060W090', '90', '1');
 INSERT INTO LEDModel (LEDDriver, LEDModel, LEDModelValue, IsEnable) VALUES ('SDD-100W Series', 'SDD-100W210', '210', '1');
 INSERT INTO LEDModel (LEDDriver, LEDModel, LEDModelValue, IsEnable) VALUES ('SDD-100W Series', 'SDD-100W175', '175', '1');
 INSERT INTO LEDModel (LEDDriver, LEDModel, LEDModelValue, IsEnable) VALUES ('SDD-040W Series', 'SDD-040W100', '100', '1');
