@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using Microsoft.Win32;
 using System.Windows.Forms;
 using DALRIVIK.ClassLib;
 using Xunit;
@@ -87,6 +89,30 @@ namespace SDD_AAPN.Tests
                 var digit = new KeyPressEventArgs('7');
                 Call(form, "comboMaxCur_KeyPress", current, digit);
                 Assert.False(digit.Handled);
+            }
+        }
+
+        [Fact]
+        public void RefreshListsTheRegisteredVcpPorts()
+        {
+            using (SDDMain form = ShowMain())
+            using (RegistryKey ports = Registry.LocalMachine.CreateSubKey(@"HARDWARE\DEVICEMAP\SERIALCOMM"))
+            {
+                try
+                {
+                    ports.SetValue(@"\Device\VCP7", "/tmp/refresh-test-port");
+                    ports.SetValue(@"\Device\Serial0", "/dev/ttyS0");
+                    Call(form, "label7_Click", form, EventArgs.Empty);
+                    string[] listed = Items(Get<ComboBox>(form, "comboBoxPort"));
+                    Assert.Contains("/tmp/refresh-test-port", listed);
+                    Assert.DoesNotContain("/dev/ttyS0", listed);
+                    Assert.Equal(listed[0], Get<ComboBox>(form, "comboBoxPort").Text);
+                }
+                finally
+                {
+                    ports.DeleteValue(@"\Device\VCP7");
+                    ports.DeleteValue(@"\Device\Serial0");
+                }
             }
         }
     }
