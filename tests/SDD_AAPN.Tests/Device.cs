@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using static SDD_AAPN.Tests.TestEnv;
 
 namespace SDD_AAPN.Tests
@@ -33,6 +34,12 @@ namespace SDD_AAPN.Tests
             socat.Start();
             socat.BeginErrorReadLine();
             PumpUntil(() => File.Exists(Port) && (ready == null || Output().Any(l => l.StartsWith(ready))));
+            // Mono keeps a registry key once this process has read it, so the port the stand-in
+            // registers is registered here as well (the recorder registers none of its own).
+            using (RegistryKey ports = Registry.LocalMachine.CreateSubKey(@"HARDWARE\DEVICEMAP\SERIALCOMM"))
+            {
+                ports.SetValue(@"\Device\VCP0", Port);
+            }
         }
 
         public static Device Programmer()
