@@ -136,6 +136,16 @@ static long find_section(Ini *ini, const char *section, size_t *end)
     return start;
 }
 
+/* Index of key's line in the section between start and end, or -1; *value points into buf. */
+static long find_key(Ini *ini, long start, size_t end, const char *key, char *buf, size_t size, char **value)
+{
+    for (size_t i = start + 1; start >= 0 && i < end; i++) {
+        char *k = key_of(ini->line[i], buf, size, value);
+        if (k && strcasecmp(k, key) == 0) return i;
+    }
+    return -1;
+}
+
 static void remove_lines(Ini *ini, size_t from, size_t n)
 {
     for (size_t i = from; i < from + n; i++) free(ini->line[i]);
@@ -162,11 +172,7 @@ static int write_profile(const char *section, const char *key, const char *value
     if (!key) {
         if (start >= 0) remove_lines(&ini, start, end - start);
     } else {
-        long at = -1;
-        for (size_t i = start + 1; start >= 0 && i < end && at < 0; i++) {
-            char *k = key_of(ini.line[i], buf, sizeof buf, &v);
-            if (k && strcasecmp(k, key) == 0) at = i;
-        }
+        long at = find_key(&ini, start, end, key, buf, sizeof buf, &v);
         char *text = NULL;
         if (value) {
             text = malloc(strlen(key) + strlen(value) + 2);
@@ -200,15 +206,16 @@ static char *read_profile(const char *section, const char *key, const char *file
     ini_load(&ini, path);
     size_t end, used = 0;
     long start = find_section(&ini, section, &end);
-    for (size_t i = start + 1; start >= 0 && i < end; i++) {
+    if (key && find_key(&ini, start, end, key, buf, sizeof buf, &v) >= 0) {
+        result = strdup(v);
+        used = strlen(v);
+    }
+    for (size_t i = start + 1; !key && start >= 0 && i < end; i++) {
         char *k = key_of(ini.line[i], buf, sizeof buf, &v);
         if (!k) continue;
-        if (key && strcasecmp(k, key) == 0) { result = strdup(v); used = strlen(v); break; }
-        if (!key) {
-            result = realloc(result, used + strlen(k) + 1);
-            memcpy(result + used, k, strlen(k) + 1);
-            used += strlen(k) + 1;
-        }
+        result = realloc(result, used + strlen(k) + 1);
+        memcpy(result + used, k, strlen(k) + 1);
+        used += strlen(k) + 1;
     }
     ini_free(&ini);
     free(path);
