@@ -15,7 +15,7 @@ namespace CommonDB
 		public System.Data.DataTable GetDataTable(string sql)
 		{
 			SQLiteDBHelper sqliteDBHelper = new SQLiteDBHelper(CommonParameters.dbTypePath, CommonParameters.dbTypePassword);
-			// Errors come back as an empty table, indistinguishable from a query with no rows.
+			// Errors reach the caller as an exception; an empty table means no rows.
 			System.Data.DataTable dtResult = sqliteDBHelper.ExecuteDataTable(sql, null);
 			return dtResult;
 		}

@@ -76,7 +76,12 @@ namespace CommonDB
 			try
 			{
 				// Every call replaces the shared connection with a new one from the stored
-				// connection string; any open failure returns false instead of throwing.
+				// connection string, disposing the earlier one; any open failure returns false
+				// instead of throwing.
+				if (conn != null)
+				{
+					conn.Dispose();
+				}
 				conn = new SQLiteConnection(connectionString);
 				if (conn.State == ConnectionState.Closed)
 				{
@@ -214,9 +219,17 @@ namespace CommonDB
 			{
 				command.Parameters.AddRange(parameters);
 			}
-			conn.Open();
+			try
+			{
+				conn.Open();
 
-			return command.ExecuteReader(CommandBehavior.CloseConnection); // 关闭连接命令，需要调用Reader.Close方法实现
+				return command.ExecuteReader(CommandBehavior.CloseConnection); // 关闭连接命令，需要调用Reader.Close方法实现
+			}
+			catch (Exception)
+			{
+				conn.Dispose();
+				throw;
+			}
 		}
 
 
@@ -247,11 +260,10 @@ namespace CommonDB
 					}
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
-				// Any failure, including a wrong password or an SQL error, yields an empty table,
-				// so callers cannot tell an error from no rows.
-				return new DataTable();
+				// Any failure, including a wrong password or an SQL error, reaches the caller.
+				throw new Exception(ex.Message);
 			}
 		}
 

@@ -39,7 +39,7 @@ namespace SDD_AAPN.Tests
             var dao = new CommonDBDao();
             DataTable models = dao.GetDataTable("select * from LEDModel where LEDDriver='SDD-100W Series'");
             Assert.Equal(new[] { "SDD-100W210", "SDD-100W175" }, models.Rows.Cast<DataRow>().Select(r => r["LEDModel"].ToString()));
-            Assert.Equal(0, dao.GetDataTable("select * from NoSuchTable").Rows.Count);
+            Assert.ThrowsAny<Exception>(() => dao.GetDataTable("select * from NoSuchTable"));
 
             models.Rows[1]["LEDModelValue"] = "170";
             DataRow added = models.NewRow();
