@@ -33,9 +33,10 @@ namespace Communication
             // DTR0 selected here, so the read position advances on the driver between calls.
             if (Count == 0)
             {
-                // C164 and A388 are sent back to back and only checked afterwards, so an error
-                // from the first frame is overwritten by the second.
+                // Each setup frame is checked before the next one is sent.
                 InterFuncation.ProgrammTransmit("37", 0, 2, "C164", ref Errflag, 0);
+                if (Errflag != "")
+                    return "";
                 InterFuncation.ProgrammTransmit("37", 0, 2, "A388", ref Errflag, 0);
                 if (Errflag != "")
                     return "";
@@ -44,8 +45,12 @@ namespace Communication
                 // around them together.
                 InterFuncation.Comflag = true;
                 InterFuncation.ProgrammTransmit("37", 0, 2, sendadr.ToString("X2") + "23", ref Errflag, 0);
+                if (Errflag != "")
+                    return "";
                    InterFuncation.ProgrammTransmit("37", 0, 2, sendadr.ToString("X2") + "23", ref Errflag, 0);
                 InterFuncation.Comflag = false;
+                if (Errflag != "")
+                    return "";
                 // C3 carries the bank number and A3 carries DTR0, the start offset inside that
                 // bank. The bank must be chosen before the offset.
                 InterFuncation.ProgrammTransmit("37", 0, 2, "C3" + BankValue.ToString("X2"), ref Errflag, 0);
@@ -71,14 +76,20 @@ namespace Communication
             if (Count == leng)
             {
                 // The teardown frames still run when the read above failed, and their error
-                // overrides the read result by returning an empty string.
+                // overrides the read result by returning an empty string and clearing RtnFlag.
                 InterFuncation.ProgrammTransmit("37", 0, 2, "A300", ref Errflag, 0);
                 if (Errflag != "")
+                {
+                    RtnFlag = false;
                     return "";
+                }
                 InterFuncation.ProgrammTransmit("37", 0, 2, sendadr.ToString("X2") + "23", ref Errflag, 0);
                    InterFuncation.ProgrammTransmit("37", 0, 2, sendadr.ToString("X2") + "23", ref Errflag, 0);
                 if (Errflag != "")
+                {
+                    RtnFlag = false;
                     return "";
+                }
             }
             return ReadData;
         }
@@ -107,20 +118,37 @@ namespace Communication
             uint temret = 0;
             if (Count == 0)
             {
+                // A failed setup frame ends the write before any data is sent.
                 InterFuncation.ProgrammTransmit("37", 0, 2, "C164", ref Errflag, 0);
+                if (Errflag != "")
+                    return false;
                 InterFuncation.ProgrammTransmit("37", 0, 2, "A388", ref Errflag, 0);
+                if (Errflag != "")
+                    return false;
                 InterFuncation.Comflag = true;
                 InterFuncation.ProgrammTransmit("37", 0, 2, sendadr.ToString("X2") + "23", ref Errflag, 0);
+                if (Errflag != "")
+                    return false;
                    InterFuncation.ProgrammTransmit("37", 0, 2, sendadr.ToString("X2") + "23", ref Errflag, 0);
+                if (Errflag != "")
+                    return false;
                 // This short pause separates the two paired commands; it is kept as a timing gap.
                 Thread.Sleep(10);
                 InterFuncation.ProgrammTransmit("37", 0, 2, sendadr.ToString("X2") + "81", ref Errflag, 0);
+                if (Errflag != "")
+                    return false;
                    InterFuncation.ProgrammTransmit("37", 0, 2, sendadr.ToString("X2") + "81", ref Errflag, 0);
                 InterFuncation.Comflag = false;
+                if (Errflag != "")
+                    return false;
                 InterFuncation.ProgrammTransmit("37", 0, 2, "C3" + BankValue.ToString("X2"), ref Errflag, 0);
+                if (Errflag != "")
+                    return false;
                 // DTR0 is pointed at offset 02 of the selected bank so that C788 below probes that
                 // location.
                 InterFuncation.ProgrammTransmit("37", 0, 2, "A302", ref Errflag, 0);
+                if (Errflag != "")
+                    return false;
 
                 // The probe writes 88 through C7 and expects 88 echoed back. Any other answer, or
                 // a failed transfer, aborts the write before any data is sent.
@@ -138,6 +166,8 @@ namespace Communication
                 }
                 // Only after the probe succeeds is DTR0 moved to the real start offset.
                 InterFuncation.ProgrammTransmit("37", 0, 2, "A3" + DTR0.ToString("X2"), ref Errflag, 0);
+                if (Errflag != "")
+                    return false;
             }
                 // Data is sent with C7 and the echoed bytes must match it, ignoring case. A
                 // mismatch returns false immediately and skips the teardown even on the last byte.

@@ -458,9 +458,8 @@ namespace Communication
                 TransByteList.Add((Byte)0x0D);
                 TransByteList.Add((Byte)0x0A);
 
-                // Data is parsed as decimal text here. A hex string with letters throws, and the
-                // method returns "".
-                Sendlen = TransByteList.Count + Convert.ToInt16(Data) - 1;
+                // As in WritetoDriver, Receive sizes its reads from the length of this frame.
+                Sendlen = TransByteList.Count;
                 SendCode = OBCodeID;
                 TransmitData(TransByteList.ToArray(), ref ErrFlag);
 
@@ -590,8 +589,8 @@ namespace Communication
                 timer1.Interval = delaytime;
                 delay_occur  = false;
                 this.timer1.Enabled = true;
-                // A new handler is added on every call. Each earlier handler also runs, and each
-                // one only sets the same flag.
+                // The handler is removed before it is added, so only one is ever attached.
+                timer1.Elapsed -= new System.Timers.ElapsedEventHandler(this.OnTimedEvent);
                 timer1.Elapsed += new System.Timers.ElapsedEventHandler(this.OnTimedEvent);
 
                 // A short pause so the device can begin replying before polling starts.

@@ -449,8 +449,8 @@ namespace Communication
                         }
                         if (flag && EEPFlag != 0xFE)
                         {
-                            // A repeated EEPROM address or key throws on Add, which the catch
-                            // swallows, leaving dicData partial.
+                            // A repeated EEPROM address or key throws on Add, and the method
+                            // then returns false.
                             dicData.Add(EEPFlag, strData);
                         }
                         // With modefg, the first frame that resolves to key 255 returns at once,
@@ -475,7 +475,7 @@ namespace Communication
             }
             catch
             {
-
+                Flag = false;
             }
             return Flag;
         }

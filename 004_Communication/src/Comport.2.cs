@@ -15,7 +15,7 @@ namespace Communication
         SerialPort com = new SerialPort();
         public event ChangedEventHandler FrameCountAdd;
         List<byte> receivedDataList = new List<byte>();
-        bool delay_occur = false; //延时超时标志
+        volatile bool delay_occur = false; //延时超时标志
         byte SendCode = 0x00;
         int Sendlen = 0;
         /// <summary>
@@ -468,7 +468,7 @@ namespace Communication
                 byteList.Add(0x0a);
 
                 if (DALRIVIK.ClassLib.GlobalClass.ISClient == "ALL")
-                    CommonControl.CommonClass.PCWrite = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + " Write: " + GetHexString(byteList);
+                    CommonControl.CommonClass.PCWrite = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " Write: " + GetHexString(byteList);
                 flag1 = Send(byteList.ToArray());
                 // Receive uses Sendlen and SendCode to decide when a reply is complete, so they
                 // must be set before ReceiveData is called.
@@ -548,7 +548,7 @@ namespace Communication
                 Sendlen = byteList.Count;//发送数据的长度，防止要应答的变化，应答标志不对
                 SendCode = codeID;
                 if (DALRIVIK.ClassLib.GlobalClass.ISClient == "ALL")
-                    CommonControl.CommonClass.PCWrite = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + " Write: " + GetHexString(byteList);
+                    CommonControl.CommonClass.PCWrite = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " Write: " + GetHexString(byteList);
                 bool sendresult = Send(byteList.ToArray());
                 Sendlen = byteList.Count;//发送数据的长度，防止要应答的变化，应答标志不对
                 if (sendresult == false)
@@ -608,9 +608,9 @@ namespace Communication
                     FrameCountAdd();
                 }
               
-                // Eight bytes is the smallest frame with zero data bytes (six fixed bytes plus CS
-                // plus line end), so anything shorter is treated as a timeout.
-                if (byteReceive.Length < 8)
+                // Seven bytes is the smallest frame with zero data bytes (start, code, offset,
+                // length, CS, CR, LF), so anything shorter is treated as a timeout.
+                if (byteReceive.Length < 7)
                 {
                     ErrFlag = "Over time!";
                     
@@ -682,6 +682,7 @@ namespace Communication
                 timer1.Interval = delaytime;
                 delay_occur = false;
                 timer1.Enabled = true;
+                timer1.Elapsed -= new ElapsedEventHandler(OnTimedEvent);
                 timer1.Elapsed += new ElapsedEventHandler(OnTimedEvent);
                 // The short or long pause before polling gives the device time to start answering;
                 // the loop then spins on BytesToRead until a complete frame or the timeout.
@@ -788,7 +789,7 @@ namespace Communication
             timer1.Enabled = false;
             if (DALRIVIK.ClassLib.GlobalClass.ISClient == "ALL")
             {
-                CommonControl.CommonClass.ProgrammeRead = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + " Read: " + GetHexString(receivedDataList);
+                CommonControl.CommonClass.ProgrammeRead = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " Read: " + GetHexString(receivedDataList);
             }
             return receivedDataList.ToArray();
         }
@@ -952,8 +953,8 @@ namespace Communication
                 // Parameters are bound by position under OLE DB, so their order must match the
                 // column list.
                 com.Parameters.AddWithValue("@Datetime", DateTime.Now.ToString());
-                // Username is the static value set elsewhere and may still be null here.
-                com.Parameters.AddWithValue("@Username", Username);
+                // Username is the static value set elsewhere; while it is still null, NULL is stored.
+                com.Parameters.AddWithValue("@Username", (object)Username ?? DBNull.Value);
                 com.Parameters.AddWithValue("@Action", action);
                 com.Parameters.AddWithValue("@Result", result);
                 com.Parameters.AddWithValue("@Remark", remark);

@@ -68,7 +68,7 @@ namespace communication
         /// <summary>
         /// Set by either timer's Elapsed handler to end the polling loop in Receive.
         /// </summary>
-        private bool delay_occur;
+        private volatile bool delay_occur;
 
         /// <summary>
         /// The code of the last request. Receive uses it to tell the request's echo from the
@@ -239,6 +239,7 @@ namespace communication
                 timer1.Interval = delaytime;
                 delay_occur = false;
                 timer1.Enabled = true;
+                timer1.Elapsed -= OnTimedEvent;
                 timer1.Elapsed += OnTimedEvent;
                 // This gives the device time to start answering before the first poll of
                 // BytesToRead.
@@ -1107,7 +1108,7 @@ namespace communication
                         "Insert into PCLog ([DateTime],Username,Event,Result,Remark) Values(@Datetime,@Username,@Action,@Result,@Remark)";
                 // The time is stored as text in the current culture's format.
                 cmd.Parameters.AddWithValue("@Datetime", DateTime.Now.ToString());
-                cmd.Parameters.AddWithValue("@Username", Username);
+                cmd.Parameters.AddWithValue("@Username", (object)Username ?? DBNull.Value);
                 cmd.Parameters.AddWithValue("@Action", action);
                 cmd.Parameters.AddWithValue("@Result", result);
                 cmd.Parameters.AddWithValue("@Remark", remark);

@@ -17,7 +17,7 @@ namespace Communication
         public static string Username = null;
         public static int BaudRate = 57600;
 
-        private bool delay_occur;
+        private volatile bool delay_occur;
 
         /// <summary>
         /// 软件定时器
@@ -578,11 +578,13 @@ namespace Communication
                     if (Convert.ToInt16(receivedDataBytes[1]) != Convert.ToInt16(codeID) + 1)
                     {
                         ErrFlag = "DMX Response error" + ClassFuncationCom.GetHexString(receivedDataBytes);
+                        return reData;
                     }
 
                     frameLength = Convert.ToInt16(receivedDataBytes[3]);
 
-                    if (receivedDataBytes[2] != uOffsetAdr)
+                    // The sender puts only the low byte of the address in the frame.
+                    if (receivedDataBytes[2] != (byte)uOffsetAdr)
                     {
                         ErrFlag = "DMX Address is error! " + ClassFuncationCom.GetHexString(receivedDataBytes);
                         return reData;
@@ -645,9 +647,8 @@ namespace Communication
 
                 timer1.Enabled = true;
                 
-                // A new handler is added on every call and never removed, so each elapsed event
-                // runs the handler once for every earlier call. Only the flag it sets matters
-                // here.
+                // The handler is removed before it is added, so only one is ever attached.
+                timer1.Elapsed -= new System.Timers.ElapsedEventHandler(OnTimedEvent);
                 timer1.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEvent);
                 
                 // The 30 ms pause lets the first reply bytes arrive before polling starts.

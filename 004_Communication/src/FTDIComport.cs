@@ -33,7 +33,7 @@ namespace Communication
         /// <summary>
         /// Wait for send data of time delay complete
         /// </summary>
-        private bool delay_occur;
+        private volatile bool delay_occur;
 
         /// <summary>
         /// Command code of the last frame sent; Receive compares reply byte 1 against it (or it
@@ -752,7 +752,7 @@ namespace Communication
 
                 if (CommonClass.ISClient == "ALL")
                 {
-                    CommonClass.PCWrite = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + " Write: " + ClassFuncationCom.GetHexString(commandBytes);
+                    CommonClass.PCWrite = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " Write: " + ClassFuncationCom.GetHexString(commandBytes);
                      
                 }
 
@@ -761,12 +761,12 @@ namespace Communication
                 Sendlen = commandBytes.Count;
                 if (Errflag != "")
                 {
-                    // A failed send still falls through to the receive below, which waits for its
-                    // timeout and may overwrite Errflag and Errcode.
+                    // A failed send returns at once, without waiting for a reply.
                     CloseSerialNumber(ref Errflag);
 
                     Errflag = "Send data failed";
                     Errcode = 0xFF;
+                    return Errcode;
                 }
                 if (Comflag)
                 {
@@ -784,8 +784,7 @@ namespace Communication
                 byte[] readRawBytes = ReceiveData(delayTime, Code, ucode, offsetAdd, ref Errflag, flag);
 
                 // Codes above 0xF0 expect a short acknowledgement: a reply of 1–2 bytes starting
-                // with 0x55 means success. A 1–2 byte reply not starting with 0x55 still leaves
-                // Errcode 0.
+                // with 0x55 means success, and any other 1–2 byte reply is a response error.
                 if (Code > 0xF0)
                 {
                     if (readRawBytes.Length > 0)
@@ -801,6 +800,11 @@ namespace Communication
                             {
                                 Errflag = "";
                                 Errcode = 0x00;
+                            }
+                            else
+                            {
+                                Errflag = TransCtr.Translate("Response error") + ClassFuncationCom.GetHexString(readRawBytes);
+                                Errcode = 0xFF;
                             }
                         }
                     }
@@ -893,7 +897,7 @@ namespace Communication
  
                 if (CommonClass.ISClient == "ALL")
                 {
-                    CommonClass.PCWrite = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + " Write: " + ClassFuncationCom.GetHexString(commandBytes);
+                    CommonClass.PCWrite = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " Write: " + ClassFuncationCom.GetHexString(commandBytes);
                      
                 }
                 uint ucode = Code;
@@ -952,8 +956,8 @@ namespace Communication
                 timer1.Interval = delaytime;
                 delay_occur = false;
                 timer1.Enabled = true;   // Enable timer
-                // The handler is added on every call, so each call adds another handler to timer1.
-                // Each one only sets the flag and disables the timer.
+                // The handler is removed before it is added, so only one is ever attached.
+                timer1.Elapsed -= new ElapsedEventHandler(OnTimedEvent);
                 timer1.Elapsed += new ElapsedEventHandler(OnTimedEvent);
                 uint numReadBytes = 0;
                 // The read size is fixed at Sendlen + 12, which covers the echoed frame and a
@@ -1101,11 +1105,11 @@ namespace Communication
                 #region Check A 
                 if (flag == 1)
                 {
-                    // A wrong reply code only sets ErrFlag here; checking goes on, so later checks
-                    // may overwrite the message or return data anyway.
+                    // A wrong reply code ends the check with no data.
                     if (Convert.ToInt16(readRawBytes[1]) != Convert.ToInt16(codeID) + 1)
                     {
                         ErrFlag = TransCtr.Translate("Response error") + ClassFuncationCom.GetHexString(readRawBytes);
+                        return datanull;
                     }                
                 }
                 
@@ -1188,9 +1192,9 @@ namespace Communication
         }
 
         /// <summary>
-        /// This getter returns itself, so reading it recurses until the stack overflows.
+        /// Only satisfies the interface and reads as null.
         /// </summary>
-        public Dictionary<string, string> DicScanReader { get { return DicScanReader; } }
+        public Dictionary<string, string> DicScanReader { get; }
 
         public string UiSelectReader { get; set; }
 

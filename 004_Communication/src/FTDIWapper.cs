@@ -22,7 +22,7 @@ namespace Communication
         /// </summary>
         private Timer timer1 = new Timer();
         private Timer timer2 = new Timer();
-        private bool delay_occur;
+        private volatile bool delay_occur;
         private int BaudRate = 9600;
         private string ReaderName = "FTDI";        
         private List<byte> receivedDataList = new List<byte>();
@@ -41,14 +41,14 @@ namespace Communication
         #region Interface
         public uint NFCReaderDeviceID { get; set; }
         /// <summary>
-        /// These getters return themselves, so reading FEIGUID, ChipAFI, ChipMemSize, ChipICRef,
-        /// FEIGDeviceName or DicScanReader recurses until the stack overflows.
+        /// FEIGUID, ChipAFI, ChipMemSize, ChipICRef, FEIGDeviceName and DicScanReader only
+        /// satisfy the interface and read as their defaults.
         /// </summary>
-        public string FEIGUID { get { return FEIGUID; } }
-        public byte ChipAFI { get { return ChipAFI; } }
-        public uint ChipMemSize { get { return ChipMemSize; } }
-        public byte ChipICRef { get { return ChipICRef; } }
-        public List<string> FEIGDeviceName { get { return FEIGDeviceName; } }
+        public string FEIGUID { get; }
+        public byte ChipAFI { get; }
+        public uint ChipMemSize { get; }
+        public byte ChipICRef { get; }
+        public List<string> FEIGDeviceName { get; }
         public bool Comflag { get; set; }
         public string ReaderNameInterface { get { return ReaderName; } }
         public string GetSerialName { get; set; }
@@ -617,8 +617,8 @@ namespace Communication
                 timer1.Interval = delaytime;
                 delay_occur = false;
                 timer1.Enabled = true;
-                // A handler is added on every call and never removed, so the handlers pile up.
-                // Each one only sets the flag.
+                // The handler is removed before it is added, so only one is ever attached.
+                timer1.Elapsed -= new ElapsedEventHandler(OnTimedEvent);
                 timer1.Elapsed += new ElapsedEventHandler(OnTimedEvent);
                 // Gives the device a head start before the first read.
                 System.Threading.Thread.Sleep(80);
@@ -723,7 +723,7 @@ namespace Communication
         public void SetFEIGReaderSpecificCfgCPR()
         {
         }
-        public Dictionary<string, string> DicScanReader { get { return  DicScanReader; } }
+        public Dictionary<string, string> DicScanReader { get; }
         public string UiSelectReader { get; set; }
         public uint WritePassword(byte PasswordNumber, string Password)
         {

@@ -121,10 +121,10 @@ namespace Communication
                 for (int i = 0; i < this.usbScanList.Count; ++i)
                 {
                    
-                    // Unlike Connect, this compares against the decimal form of the device ID.
+                    // As in Connect, this compares against the hex form of the device ID.
                     if (GlobalClassInterface.InterfaceID != "")
                     {
-                        if (GlobalClassInterface.InterfaceID == this.usbScanList[i].deviceID.ToString())
+                        if (GlobalClassInterface.InterfaceID == this.usbScanList[i].deviceID.ToString("X"))
                             this.reader.IPort.ConnectUSB(this.usbScanList[i].deviceID);
                     }
                     else
@@ -186,6 +186,7 @@ namespace Communication
             catch
             {
                 errnum = 0xff;
+                this.FrontDisConnect();
             }
              
             return (uint)errnum;
@@ -257,7 +258,7 @@ namespace Communication
                         ReaderIDD = systemInfo.idd;
                         ReaderIcRef = systemInfo.icReference;
                          // Memory size in bytes from the IC reference; unknown chips fall back to
-                         // (blockCount+1)*(blockSize+1)*4, e.g. 63 and 3 give 1024, and a zero
+                         // (blockCount+1)*(blockSize+1), e.g. 63 and 3 give 256, and a zero
                          // block size falls back to 2048.
                          if (ReaderIcRef == 0x26 || ReaderIcRef == 0)
                              niMemsize = 0x800;
@@ -268,7 +269,7 @@ namespace Communication
                         else if (systemInfo.blockSize == 0)
                             niMemsize = 0x800;
                         else
-                            niMemsize = (systemInfo.blockCount + 1) * (systemInfo.blockSize + 1) * 4;
+                            niMemsize = (systemInfo.blockCount + 1) * (systemInfo.blockSize + 1);
                         // The block count is kept only from a successful read; on failure the
                         // reader is disconnected and size 0 is returned.
                         ReaderBlockCount = systemInfo.blockCount;
@@ -646,12 +647,12 @@ namespace Communication
                 uint Epnum = 1;
                 byte[] EpData = null;
                 // Block count: add one block when the length is not a multiple of 4, and another
-                // when the start is not aligned; e.g. address 6 and length 5 give block 1, offset
-                // 2, and 2 blocks.
+                // when the offset and the remainder run past a block end; e.g. address 6 and
+                // length 5 give block 1, offset 2, and 2 blocks.
                 if (wordlen2 > 0)//剩余字节数
                 {
                     ///>=0为起始地址在4的倍数上，则可直接读，反之需多读一字节
-                    if (rowoff > 0)
+                    if (rowoff + wordlen2 > 4)
                     {
                         Epnum = wordlen + 2;
                     }

@@ -276,7 +276,7 @@ namespace Communication
                         Readeruid = info.idd;
                         ReaderIcRef = info.icReference;
                         // IC reference 0x26 or 0 gives 2048, and 0x24 gives 512. Any other value
-                        // uses the block fields, for example (63+1)*(3+1)*4 = 1024.
+                        // uses the block fields, for example (63+1)*(3+1) = 256.
                         if (ReaderIcRef == 0x26 || ReaderIcRef == 0x0)
                         {
                             memsize = 2048;
@@ -287,7 +287,7 @@ namespace Communication
                         }
                         else
                         {
-                            memsize = (info.blockCount + 1) * (info.blockSize + 1) * 4;
+                            memsize = (info.blockCount + 1) * (info.blockSize + 1);
                         }
                         // ReaderIcRef is changed as a side effect, which changes what
                         // ReturnChipInfo reports afterwards.
@@ -618,10 +618,9 @@ namespace Communication
                     }
                     if (ret != 0)
                     {
+                        FrontDisConnect();
                         Errflag = "NFC Response Error!";
-                        // -1 is returned as uint, so it reaches the caller as 0xFFFFFFFF rather
-                        // than 255.
-                        ret = -1;
+                        ret = 255;
                     }
                 }
             }

@@ -33,6 +33,7 @@ namespace SDD_AAPN.Tests
             Assert.Equal("05", data[0x00]);
             Assert.Equal("1122" + new string('0', 92), data[0x04]);
             Assert.Equal("00" + "33" + new string('0', 60), data[0x05]);
+            Assert.False(prg4.FanalysisInfo(prg4.lstTotPage.Take(12).Concat(prg4.lstTotPage.Take(12)).ToList(), false, ref data, false));
 
             uint eep = 0x100, written = 0;
             prg4.InfoWritePRG(true, true, 0x01, 0x35, 0x0B, 1, "FF", ref eep, ref page, ref written);
