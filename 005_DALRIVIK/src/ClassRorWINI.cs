@@ -18,7 +18,7 @@ namespace DALRIVIK
         /// <param name="filePath">文件保存路径及名称</param>
         /// <returns></returns>
         [DllImport("kernel32", EntryPoint = "WritePrivateProfileString", CharSet = CharSet.Unicode, SetLastError = true)]
-        public static extern long WritePrivateProfileString(string section, string key,
+        public static extern int WritePrivateProfileString(string section, string key,
                 string val, string filePath);
 
         /// <summary> 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
@@ -153,6 +154,20 @@ namespace SDD_AAPN.Tests
             Assert.Equal(0.9, profile.Last().YValues[0], 3);
             Assert.Equal(ClassCommonUnit.SwitchDrawChart(17, 0).ToOADate(), chart.Series[2].Points[0].XValue, 6);
             Assert.Equal(ClassCommonUnit.SwitchDrawChart(31, 0).ToOADate(), chart.Series[2].Points.Last().XValue, 6);
+
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                ClassCommonUnit.DarwMidNightTime(chart, 18.5, 31.0, 0);
+                Assert.Equal(ClassCommonUnit.SwitchDrawChart(18, 30).ToOADate(), chart.Series[2].Points[0].XValue, 6);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            // An end before the start fails while drawing the green line; the hours still come back.
+            ClassCommonUnit.DarwMidNightTime(chart, 31.0, 16.0, 0);
             Assert.Equal(new[] { 16, 0, 4, 10, 10 }, new[] { GlobalClass.lightLevelMidNight1.StopHoldtimeH1[0], GlobalClass.lightLevelMidNight2.StopHoldtimeH2[0], GlobalClass.lightLevelMidNight3.StopHoldtimeH3[0], GlobalClass.lightLevelMidNight4.StopHoldtimeH4[0], GlobalClass.lightLevelMidNight5.StopHoldtimeH5[0] });
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
@@ -450,12 +451,22 @@ namespace DALRIVIK.ClassLib
                 #endregion
 
 
-                ClassCommonUnit.DrawGreenMidNight(chartTim, Rtn1, Rtn2, MidNightStartTime.ToString("0.00"), BackValue1, MidNightEndTime.ToString("0.00"), BackValue2, index);
+                // The times go over as text with a point, whatever the current culture.
+                ClassCommonUnit.DrawGreenMidNight(chartTim, Rtn1, Rtn2, MidNightStartTime.ToString("0.00", CultureInfo.InvariantCulture), BackValue1, MidNightEndTime.ToString("0.00", CultureInfo.InvariantCulture), BackValue2, index);
             }
             catch (Exception)
             {
-
-                
+                // A failure while drawing still gives back the hours that DrawTotalTimer shifted.
+                ReConverHours(ref GlobalClass.lightLevelMidNight1.StopHoldtimeH1[index]);
+                ReConverHours(ref GlobalClass.lightLevelMidNight2.StopHoldtimeH2[index]);
+                ReConverHours(ref GlobalClass.lightLevelMidNight3.StopHoldtimeH3[index]);
+                ReConverHours(ref GlobalClass.lightLevelMidNight4.StopHoldtimeH4[index]);
+                ReConverHours(ref GlobalClass.lightLevelMidNight5.StopHoldtimeH5[index]);
+                ReConverHours(ref GlobalClass.lightLevelMidNight1.StopFadtimeH1[index]);
+                ReConverHours(ref GlobalClass.lightLevelMidNight2.StopFadtimeH2[index]);
+                ReConverHours(ref GlobalClass.lightLevelMidNight3.StopFadtimeH3[index]);
+                ReConverHours(ref GlobalClass.lightLevelMidNight4.StopFadtimeH4[index]);
+                ReConverHours(ref GlobalClass.lightLevelMidNight5.StopFadtimeH5[index]);
             }
             
 
