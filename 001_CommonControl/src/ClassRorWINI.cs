@@ -15,7 +15,7 @@ namespace CommonControl
         /// A null key deletes the whole section, and a null value deletes just that key.
         /// </summary>
         [DllImport("kernel32", CharSet = CharSet.Unicode, SetLastError = true)]
-        public static extern Int64 WritePrivateProfileString(string section, string key, string val, string filePath);
+        public static extern int WritePrivateProfileString(string section, string key, string val, string filePath);
         /// <summary>
         /// INI 문자 열을 읽는 동안 프로세스 할 수 있습니다.
         /// </summary>

@@ -865,11 +865,11 @@ namespace CommonControl
         public static String OTPCovertkOhm(int inputvalue)
         {
             string preValue = "";
-            if (inputvalue >= 1000)
+            if (inputvalue >= 1000 && inputvalue < 1000000)
             {
                 preValue = RoundData((decimal)inputvalue / 1000) + "K";
             }
-            else if (inputvalue >= 1000000)
+            else if (inputvalue >= 1000000 && inputvalue < 1000000000)
             {
                 preValue = RoundData((decimal)inputvalue / 1000000) + "M";
             }
@@ -910,11 +910,11 @@ namespace CommonControl
         {
             string preValue = "";
             int intInput = Convert.ToInt32(InputValue);
-            if (intInput >= 1000)
+            if (intInput >= 1000 && intInput < 1000000)
             {
                 preValue = RoundData((decimal)intInput / 1000) + "K";
             }
-            else if (intInput >= 1000000)
+            else if (intInput >= 1000000 && intInput < 1000000000)
             {
                 preValue = RoundData((decimal)intInput / 1000000) + "M";
             }
@@ -1110,7 +1110,8 @@ namespace CommonControl
                 if (FileNamearry[1].ToUpper() == "DB")
                 {
                     String Getversion = QueryDBversion();
-                    if (Convert.ToInt16(Shouldversion) <= Convert.ToInt16(Getversion))
+                    // A database without a version fails the check.
+                    if (Getversion != "" && Convert.ToInt16(Shouldversion) <= Convert.ToInt16(Getversion))
                     {
                         continue;
                     }

@@ -112,6 +112,9 @@ namespace CommonControl
                 // Tab pages are this control's child controls, so Controls[e.Index] is the page
                 // for the tab being drawn.
                 graphics.DrawString(this.Controls[e.Index].Text, nomalFont, fontBrush, tabItemRectangle, stf);
+                nomalFont.Dispose();
+                fontBrush.Dispose();
+                stf.Dispose();
             }
             catch
             {

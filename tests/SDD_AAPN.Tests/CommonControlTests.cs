@@ -264,6 +264,16 @@ namespace SDD_AAPN.Tests
             Assert.True(ComClassUI.CheckDllVer());
             CommonClass.DllFileCheck["DALRIVIKConfig.DB"] = "4";
             Assert.False(ComClassUI.CheckDllVer());
+            string config = CommonDB.CommonParameters.dbTypePath;
+            try
+            {
+                CommonDB.CommonParameters.dbTypePath = CommonDB.CommonParameters.dbLogTypePath;
+                Assert.False(ComClassUI.CheckDllVer());
+            }
+            finally
+            {
+                CommonDB.CommonParameters.dbTypePath = config;
+            }
             CommonClass.DllFileCheck.Clear();
 
             // The check reads files beside the program, which under the test host is the host's folder.
