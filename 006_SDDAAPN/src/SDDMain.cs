@@ -138,6 +138,7 @@ namespace SDD_AAPN
                         comboBoxPort.Items.Add(comname);
                     }
                 }
+                bb.Close();
                 if (comboBoxPort.Items.Count > 0)
                 {
                     comboBoxPort.Text = comboBoxPort.Items[0].ToString();
