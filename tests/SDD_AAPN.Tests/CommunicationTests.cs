@@ -61,13 +61,15 @@ namespace SDD_AAPN.Tests
                 dmx.Setcom(ref err);
                 Assert.Equal(0u, dmx.ProgrammTransmit("F7", 4, 4, "0000A000", ref err, 1));
                 Assert.Equal("", err);
+                // An address above 255 goes out, and comes back, as its low byte.
+                Assert.Equal(0u, dmx.ProgrammTransmit("F7", 0x104, 4, "0000A000", ref err, 1));
                 Assert.Equal(0u, dmx.DMX512_SendDimCmd(new Dictionary<int, byte> { { 2, 0x50 }, { 0, 0x0A } }));
                 PumpUntil(() => device.Output().Any(l => l.StartsWith("bytes (5)")));
                 Assert.Equal(0u, dmx.DMX512_SendALLDimCmd(0x80));
                 PumpUntil(() => device.Output().Any(l => l.StartsWith("bytes (514)")));
                 dmx.ClosePort();
 
-                Assert.Equal(new[] { "F7/04/0000A000" }, device.Frames());
+                Assert.Equal(new[] { "F7/04/0000A000", "F7/04/0000A000" }, device.Frames());
                 Assert.Contains("bytes (5) 00 00 0A 00 50", device.Output());
                 Assert.Contains("bytes (514) 00 00 " + string.Join(" ", Enumerable.Repeat("80", 512)), device.Output());
             }
