@@ -46,7 +46,10 @@ namespace Communication
                 InterFuncation.Comflag = true;
                 InterFuncation.ProgrammTransmit("37", 0, 2, sendadr.ToString("X2") + "23", ref Errflag, 0);
                 if (Errflag != "")
+                {
+                    InterFuncation.Comflag = false;
                     return "";
+                }
                    InterFuncation.ProgrammTransmit("37", 0, 2, sendadr.ToString("X2") + "23", ref Errflag, 0);
                 InterFuncation.Comflag = false;
                 if (Errflag != "")
@@ -128,15 +131,24 @@ namespace Communication
                 InterFuncation.Comflag = true;
                 InterFuncation.ProgrammTransmit("37", 0, 2, sendadr.ToString("X2") + "23", ref Errflag, 0);
                 if (Errflag != "")
+                {
+                    InterFuncation.Comflag = false;
                     return false;
+                }
                    InterFuncation.ProgrammTransmit("37", 0, 2, sendadr.ToString("X2") + "23", ref Errflag, 0);
                 if (Errflag != "")
+                {
+                    InterFuncation.Comflag = false;
                     return false;
+                }
                 // This short pause separates the two paired commands; it is kept as a timing gap.
                 Thread.Sleep(10);
                 InterFuncation.ProgrammTransmit("37", 0, 2, sendadr.ToString("X2") + "81", ref Errflag, 0);
                 if (Errflag != "")
+                {
+                    InterFuncation.Comflag = false;
                     return false;
+                }
                    InterFuncation.ProgrammTransmit("37", 0, 2, sendadr.ToString("X2") + "81", ref Errflag, 0);
                 InterFuncation.Comflag = false;
                 if (Errflag != "")
