@@ -78,10 +78,7 @@ namespace CommonDB
 				// Every call replaces the shared connection with a new one from the stored
 				// connection string, disposing the earlier one; any open failure returns false
 				// instead of throwing.
-				if (conn != null)
-				{
-					conn.Dispose();
-				}
+				conn.Dispose();
 				conn = new SQLiteConnection(connectionString);
 				if (conn.State == ConnectionState.Closed)
 				{

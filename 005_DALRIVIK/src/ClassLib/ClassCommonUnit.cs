@@ -320,6 +320,14 @@ namespace DALRIVIK.ClassLib
 
             // Restores the hours shifted by the two DrawTotalTimer calls; both must run before
             // this so each stored hour is shifted once and restored once.
+            ReConverMidNightHours(index);
+        }
+
+        /// <summary>
+        /// Gives back every stop hour of the step arrays that DrawTotalTimer shifted.
+        /// </summary>
+        private static void ReConverMidNightHours(int index)
+        {
             ReConverHours(ref GlobalClass.lightLevelMidNight1.StopHoldtimeH1[index]);
             ReConverHours(ref GlobalClass.lightLevelMidNight2.StopHoldtimeH2[index]);
             ReConverHours(ref GlobalClass.lightLevelMidNight3.StopHoldtimeH3[index]);
@@ -457,16 +465,7 @@ namespace DALRIVIK.ClassLib
             catch (Exception)
             {
                 // A failure while drawing still gives back the hours that DrawTotalTimer shifted.
-                ReConverHours(ref GlobalClass.lightLevelMidNight1.StopHoldtimeH1[index]);
-                ReConverHours(ref GlobalClass.lightLevelMidNight2.StopHoldtimeH2[index]);
-                ReConverHours(ref GlobalClass.lightLevelMidNight3.StopHoldtimeH3[index]);
-                ReConverHours(ref GlobalClass.lightLevelMidNight4.StopHoldtimeH4[index]);
-                ReConverHours(ref GlobalClass.lightLevelMidNight5.StopHoldtimeH5[index]);
-                ReConverHours(ref GlobalClass.lightLevelMidNight1.StopFadtimeH1[index]);
-                ReConverHours(ref GlobalClass.lightLevelMidNight2.StopFadtimeH2[index]);
-                ReConverHours(ref GlobalClass.lightLevelMidNight3.StopFadtimeH3[index]);
-                ReConverHours(ref GlobalClass.lightLevelMidNight4.StopFadtimeH4[index]);
-                ReConverHours(ref GlobalClass.lightLevelMidNight5.StopFadtimeH5[index]);
+                ReConverMidNightHours(index);
             }
             
 
